@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Net;
+using System.Threading.Tasks;
+
+using Octokit;
+
+using MBEasyMod;
+using MBEasyMod.Notification;
+
+namespace TunesOfCalradia
+{
+	public class ToCUpdater
+	{
+		private static string nodeId = String.Empty;
+
+		public static async Task<bool> IsOutdated()
+		{
+			//Get online version
+			GitHubClient client = new GitHubClient(new ProductHeaderValue("ToC"));
+			var releases = await client.Repository.Release.GetAll("TorleRix", "ToC");
+			var latest = releases[0];
+			var latestVersion = new Version(latest.TagName);
+
+            var currentVersion = new Version("0.0.0");
+
+			return latestVersion.CompareTo(currentVersion) > 0;
+		}
+
+		public static void InstallNewestVersion()
+		{
+			MBConsole.Log("Started downloading \'Tunes of Calradia\'...");
+			
+			Task.Run(() => 
+			{
+				WebClient webClient = new WebClient();
+
+				webClient.DownloadProgressChanged += (object o, DownloadProgressChangedEventArgs args) => 
+				{
+					MBConsole.Log("Progress: {0}", args.ProgressPercentage); 
+				};
+
+				webClient.DownloadFile("https://github.com/TorleRix/ToC/archive/refs/heads/main.zip", "ToC.zip");
+
+				ZipFile.ExtractToDirectory("ToC.zip", "../../Modules");
+
+				File.Delete("ToC.zip");
+
+                DirectoryInfo oldToCFiles = new DirectoryInfo("../../Modules/TunesOfCalradia/bin/Win64_Shipping_Client/");
+				
+                foreach(FileInfo dllInfo in oldToCFiles.EnumerateFiles("*.dll")) dllInfo.Delete();
+
+				DirectoryInfo newToCFiles = new DirectoryInfo("../../Modules/ToC-main/bin/Win64_Shipping_Client");
+
+				foreach(FileInfo dllInfo in newToCFiles.EnumerateFiles("*.dll")) dllInfo.CopyTo(Path.Combine("../../Modules/TunesOfCalradia/bin/Win64_Shipping_Client", dllInfo.Name));
+			}).ContinueWith(task =>
+			{
+				MBPopup.ShowSimpleNotificationPopup("Finished updating!", "The newest version of \'Tunes of Calradia\' was installed! Please restart your game for it to take effect!", "OK", () =>
+				{
+					try
+					{
+						Directory.Delete("../../Modules/ToC-main", true);
+					} catch (Exception e) { MBConsole.Log(e.Message); }
+				});
+			});
+		}
+	}
+}
