@@ -3,7 +3,7 @@
 # installs the module in its Modules/TunesOfCalradia and starts the example there, as the game would run.
 set -e
 cd "$(dirname "$0")"
-dotnet build example -c Release -o .build -v quiet -nologo
+dotnet build example -c Release -o .build -v quiet -nologo < /dev/null
 rm -rf .game
 cp -r stubs/game .game
 mkdir -p .game/music/PC .game/bin/Win64_Shipping_Client .game/Modules/TunesOfCalradia/bin/Win64_Shipping_Client

@@ -76,9 +76,7 @@ namespace TunesOfCalradia
 
 		private string GetTrackName(string track)
 		{
-			int index = track.LastIndexOf("\\");
-
-			return track.Substring(index + 1, track.Length - (1 + index));
+			return Path.GetFileName(track);
 		}
 
 		private void CopyTracks(IEnumerable<string> tracks)
@@ -121,7 +119,7 @@ namespace TunesOfCalradia
 			}
 		}
 
-		private async void Verify()
+		private void Verify()
 		{ 
 			MBMusicFile file = XMLFileReaderHelper.ReadFile("../../music/soundtrack.xml");
 

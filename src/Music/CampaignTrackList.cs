@@ -44,37 +44,37 @@ namespace TunesOfCalradia.Music
 			//general
 			campaignTracks[XMLEnums.ThemeId.BackgroundGeneral] = Directory.GetFiles("../../Modules/TunesOfCalradia/ModuleData/music/Campaign/HighMorale", "*.ogg").ToList();
 			
-			campaignTracks[XMLEnums.ThemeId.AseraiMasterTheme] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => fn.StartsWith("Aserai")).ToList();
+			campaignTracks[XMLEnums.ThemeId.AseraiMasterTheme] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => Path.GetFileName(fn).StartsWith("Aserai")).ToList();
 
-			campaignTracks[XMLEnums.ThemeId.BattaniaMasterTheme] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => fn.StartsWith("Battania")).ToList();
+			campaignTracks[XMLEnums.ThemeId.BattaniaMasterTheme] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => Path.GetFileName(fn).StartsWith("Battania")).ToList();
 
-			campaignTracks[XMLEnums.ThemeId.EmpireMasterTheme1] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => fn.StartsWith("Empire")).ToList();
+			campaignTracks[XMLEnums.ThemeId.EmpireMasterTheme1] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => Path.GetFileName(fn).StartsWith("Empire")).ToList();
 
-			campaignTracks[XMLEnums.ThemeId.KuzaitMasterTheme] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => fn.StartsWith("Kuzait")).ToList();
+			campaignTracks[XMLEnums.ThemeId.KuzaitMasterTheme] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => Path.GetFileName(fn).StartsWith("Kuzait")).ToList();
 
-			campaignTracks[XMLEnums.ThemeId.SturgiaMasterTheme] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => fn.StartsWith("Sturgia")).ToList();
+			campaignTracks[XMLEnums.ThemeId.SturgiaMasterTheme] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => Path.GetFileName(fn).StartsWith("Sturgia")).ToList();
 
-			campaignTracks[XMLEnums.ThemeId.VlandiaMasterTheme] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => fn.StartsWith("Vlandia")).ToList();
+			campaignTracks[XMLEnums.ThemeId.VlandiaMasterTheme] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => Path.GetFileName(fn).StartsWith("Vlandia")).ToList();
 
-			campaignTracks[XMLEnums.ThemeId.BackgroundGeneral] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => !fn.StartsWith("Aserai") && !fn.StartsWith("Battania") && !fn.StartsWith("Empire") && !fn.StartsWith("Kuzait") && !fn.StartsWith("Sturgia") && !fn.StartsWith("Vlandia")).ToList();
+			campaignTracks[XMLEnums.ThemeId.BackgroundGeneral] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => !Path.GetFileName(fn).StartsWith("Aserai") && !Path.GetFileName(fn).StartsWith("Battania") && !Path.GetFileName(fn).StartsWith("Empire") && !Path.GetFileName(fn).StartsWith("Kuzait") && !Path.GetFileName(fn).StartsWith("Sturgia") && !Path.GetFileName(fn).StartsWith("Vlandia")).ToList();
 
 			campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].AddRange(Directory.GetFiles("../../Modules/TunesOfCalradia/ModuleData/music/Campaign/LowMorale", "*.ogg").ToList());
 
 
 
-			campaignTracks[XMLEnums.ThemeId.AseraiLowMorale] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => fn.StartsWith("Aserai")).ToList();
+			campaignTracks[XMLEnums.ThemeId.AseraiLowMorale] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => Path.GetFileName(fn).StartsWith("Aserai")).ToList();
 
-			campaignTracks[XMLEnums.ThemeId.BattaniaLowMorale] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => fn.StartsWith("Battania")).ToList();
+			campaignTracks[XMLEnums.ThemeId.BattaniaLowMorale] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => Path.GetFileName(fn).StartsWith("Battania")).ToList();
 
-			campaignTracks[XMLEnums.ThemeId.EmpireLowMorale] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => fn.StartsWith("Empire")).ToList();
+			campaignTracks[XMLEnums.ThemeId.EmpireLowMorale] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => Path.GetFileName(fn).StartsWith("Empire")).ToList();
 
-			campaignTracks[XMLEnums.ThemeId.KuzaitLowMorale] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => fn.StartsWith("Kuzait")).ToList();
+			campaignTracks[XMLEnums.ThemeId.KuzaitLowMorale] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => Path.GetFileName(fn).StartsWith("Kuzait")).ToList();
 
-			campaignTracks[XMLEnums.ThemeId.SturgiaLowMorale] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => fn.StartsWith("Sturgia")).ToList();
+			campaignTracks[XMLEnums.ThemeId.SturgiaLowMorale] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => Path.GetFileName(fn).StartsWith("Sturgia")).ToList();
 
-			campaignTracks[XMLEnums.ThemeId.VlandiaLowMorale] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => fn.StartsWith("Vlandia")).ToList();
+			campaignTracks[XMLEnums.ThemeId.VlandiaLowMorale] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => Path.GetFileName(fn).StartsWith("Vlandia")).ToList();
 
-			campaignTracks[XMLEnums.ThemeId.BackgroundGeneral] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => !fn.StartsWith("Aserai") && !fn.StartsWith("Battania") && !fn.StartsWith("Empire") && !fn.StartsWith("Kuzait") && !fn.StartsWith("Sturgia") && !fn.StartsWith("Vlandia")).ToList();
+			campaignTracks[XMLEnums.ThemeId.BackgroundGeneral] = campaignTracks[XMLEnums.ThemeId.BackgroundGeneral].Where(fn => !Path.GetFileName(fn).StartsWith("Aserai") && !Path.GetFileName(fn).StartsWith("Battania") && !Path.GetFileName(fn).StartsWith("Empire") && !Path.GetFileName(fn).StartsWith("Kuzait") && !Path.GetFileName(fn).StartsWith("Sturgia") && !Path.GetFileName(fn).StartsWith("Vlandia")).ToList();
 		}
 	}
 }
