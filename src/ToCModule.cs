@@ -164,7 +164,29 @@ namespace TunesOfCalradia
 		
 		private void Delete()
 		{
+			MBMusicFile file = XMLFileReaderHelper.ReadFile("../../music/soundtrack.xml");
 
+			MainthemeTrackList mainthemes = new MainthemeTrackList();
+
+			MBGroup mainthemeDefaultGroup = file.GetMBTheme("Main Theme").GetMBGroup("default group");
+
+			foreach(string track in mainthemes.Mainthemes)
+			{
+				File.Delete("../../music/PC/" + GetTrackName(track));
+				mainthemeDefaultGroup.RemoveMBSegment(GetTrackName(track));
+			}
+
+			CampaignTrackList campaignList = new CampaignTrackList();
+
+			foreach(string track in campaignList[XMLEnums.ThemeId.BackgroundGeneral]) File.Delete("../../music/PC/" + GetTrackName(track));
+
+			file.GetMBTheme("Campaign Standard").RemoveMBGroup("ToCCampaign");
+
+			// A removed segment or group leaves its XML node to the wrapper's finalizer: run it before the file is written.
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+
+			if(!XMLFileWriterHelper.WriteFile("../../music/soundtrack.xml", file)) MBConsole.Log("Couldn't write modified sound file!");
 		}
 	}
 }

@@ -102,5 +102,29 @@ namespace TunesOfCalradia.Tests
 				Assert.Empty(MBPopup.Waiting);
 			}
 		}
+
+		[Fact]
+		public void DeleteMusicTracks_TakesOutWhatVerifyPutIn()
+		{
+			using(GameFolder game = new GameFolder())
+			{
+				string soundtrackPath = game.Combine("music/soundtrack.xml");
+				File.WriteAllText(game.Combine("music/PC/main_theme.ogg"), "the game's own track");
+				XElement before = XElement.Load(soundtrackPath);
+				MBSubModuleBase module = new ToCModule();
+				module.OnSubModuleLoad();
+
+				Pick("Delete music tracks");
+				Assert.True(XNode.DeepEquals(before, XElement.Load(soundtrackPath)));
+
+				Pick("Verify music tracks");
+				GameFolder.NextPopup();
+				Assert.NotEqual(1, Directory.GetFiles(game.Combine("music/PC")).Length);
+				Pick("Delete music tracks");
+
+				Assert.Equal(new[] { "main_theme.ogg" }, Directory.GetFiles(game.Combine("music/PC")).Select(Path.GetFileName));
+				Assert.True(XNode.DeepEquals(before, XElement.Load(soundtrackPath)));
+			}
+		}
 	}
 }
