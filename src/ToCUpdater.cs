@@ -15,15 +15,21 @@ namespace TunesOfCalradia
 	{
 		private static string nodeId = String.Empty;
 
+		// The setting TOC_GITHUB_URL, when set, is the address used in GitHub's place.
+		private static string GitHubUrl
+		{
+			get { return Environment.GetEnvironmentVariable("TOC_GITHUB_URL") ?? "https://github.com"; }
+		}
+
 		public static async Task<bool> IsOutdated()
 		{
 			//Get online version
-			GitHubClient client = new GitHubClient(new ProductHeaderValue("ToC"));
+			GitHubClient client = new GitHubClient(new ProductHeaderValue("ToC"), new Uri(GitHubUrl));
 			var releases = await client.Repository.Release.GetAll("TorleRix", "ToC");
 			var latest = releases[0];
 			var latestVersion = new Version(latest.TagName);
 
-            var currentVersion = new Version("0.0.0");
+            var currentVersion = typeof(ToCUpdater).Assembly.GetName().Version;
 
 			return latestVersion.CompareTo(currentVersion) > 0;
 		}
@@ -41,7 +47,7 @@ namespace TunesOfCalradia
 					MBConsole.Log("Progress: {0}", args.ProgressPercentage); 
 				};
 
-				webClient.DownloadFile("https://github.com/TorleRix/ToC/archive/refs/heads/main.zip", "ToC.zip");
+				webClient.DownloadFile(GitHubUrl + "/TorleRix/ToC/archive/refs/heads/main.zip", "ToC.zip");
 
 				ZipFile.ExtractToDirectory("ToC.zip", "../../Modules");
 
