@@ -18,6 +18,7 @@ namespace GitHub
 		private readonly HttpListener listener = new HttpListener();
 		private readonly string folder;
 		private readonly string[] tags;
+		private volatile bool stopped;
 
 		public GitHubStandIn(int port, string folder, params string[] tags)
 		{
@@ -37,12 +38,12 @@ namespace GitHub
 
 		private void Listen()
 		{
-			while(listener.IsListening)
+			while(!stopped)
 			{
 				try
 				{
 					Serve(listener.GetContext());
-				} catch (Exception) when (!listener.IsListening) { }
+				} catch (Exception) when (stopped) { }
 			}
 		}
 
@@ -83,6 +84,7 @@ namespace GitHub
 
 		public void Dispose()
 		{
+			stopped = true;
 			listener.Close();
 		}
 	}
