@@ -11,11 +11,8 @@ namespace MBEasyMod.Menu
 
 		public static void AddMenuOption(string text, int order, Action action)
 		{
-			lock(Options)
-			{
-				int index = Options.FindLastIndex(option => option.Order <= order) + 1;
-				Options.Insert(index, (text, order, action));
-			}
+			int index = Options.FindLastIndex(option => option.Order <= order) + 1;
+			Options.Insert(index, (text, order, action));
 		}
 	}
 }
