@@ -172,8 +172,10 @@ namespace TunesOfCalradia
 
 			foreach(string track in mainthemes.Mainthemes)
 			{
-				File.Delete("../../music/PC/" + GetTrackName(track));
-				mainthemeDefaultGroup.RemoveMBSegment(GetTrackName(track));
+				string fileName = GetTrackName(track);
+
+				File.Delete("../../music/PC/" + fileName);
+				mainthemeDefaultGroup.RemoveMBSegment(fileName);
 			}
 
 			CampaignTrackList campaignList = new CampaignTrackList();
