@@ -49,6 +49,8 @@ namespace TunesOfCalradia
 
 				webClient.DownloadFile(GitHubUrl + "/TorleRix/ToC/archive/refs/heads/main.zip", "ToC.zip");
 
+				if(Directory.Exists("../../Modules/ToC-main")) Directory.Delete("../../Modules/ToC-main", true);
+
 				ZipFile.ExtractToDirectory("ToC.zip", "../../Modules");
 
 				File.Delete("ToC.zip");
@@ -62,6 +64,12 @@ namespace TunesOfCalradia
 				foreach(FileInfo dllInfo in newToCFiles.EnumerateFiles("*.dll")) dllInfo.CopyTo(Path.Combine("../../Modules/TunesOfCalradia/bin/Win64_Shipping_Client", dllInfo.Name));
 			}).ContinueWith(task =>
 			{
+				if(task.IsFaulted)
+				{
+					MBPopup.ShowSimpleAlertPopup("Update failed!", task.Exception.GetBaseException().Message, "OK", () => {});
+					return;
+				}
+
 				MBPopup.ShowSimpleNotificationPopup("Finished updating!", "The newest version of \'Tunes of Calradia\' was installed! Please restart your game for it to take effect!", "OK", () =>
 				{
 					try

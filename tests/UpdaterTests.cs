@@ -35,7 +35,7 @@ namespace TunesOfCalradia.Tests
 		}
 
 		[Fact]
-		public void Download_ReplacesTheModulesDlls()
+		public void Download_ReplacesTheModulesDlls_OrSaysThatItFailed()
 		{
 			using(GameFolder game = new GameFolder())
 			{
@@ -55,6 +55,12 @@ namespace TunesOfCalradia.Tests
 					}
 					MBPopup offer = GameFolder.NextPopup();
 					Assert.Equal("New Version", offer.Title);
+
+					string gitHubUrl = Environment.GetEnvironmentVariable("TOC_GITHUB_URL");
+					Environment.SetEnvironmentVariable("TOC_GITHUB_URL", "http://127.0.0.1:1");
+					offer.Buttons.Single(button => button.Text == "Download").Action();
+					Assert.Equal("Update failed!", GameFolder.NextPopup().Title);
+					Environment.SetEnvironmentVariable("TOC_GITHUB_URL", gitHubUrl);
 
 					offer.Buttons.Single(button => button.Text == "Download").Action();
 					MBPopup finished = GameFolder.NextPopup();
