@@ -65,12 +65,12 @@ namespace TunesOfCalradia
 				try
 				{
 					Delete();
+
+					MBConsole.Log("All tracks deleted!");
 				} catch (Exception e)
 				{
 					MBConsole.Log(e.Message);
 				}
-
-				MBConsole.Log("All tracks deleted!");
 			});
 		}
 
@@ -123,7 +123,7 @@ namespace TunesOfCalradia
 		{ 
 			MBMusicFile file = XMLFileReaderHelper.ReadFile("../../music/soundtrack.xml");
 
-			if(file == null) MBConsole.Log("file couldn't be read!");
+			if(file == null) { MBConsole.Log("file couldn't be read!"); return; }
 			
 			
 			MainthemeTrackList mainthemes = new MainthemeTrackList();
@@ -183,10 +183,6 @@ namespace TunesOfCalradia
 			foreach(string track in campaignList[XMLEnums.ThemeId.BackgroundGeneral]) File.Delete("../../music/PC/" + GetTrackName(track));
 
 			file.GetMBTheme("Campaign Standard").RemoveMBGroup("ToCCampaign");
-
-			// A removed segment or group leaves its XML node to the wrapper's finalizer: run it before the file is written.
-			GC.Collect();
-			GC.WaitForPendingFinalizers();
 
 			if(!XMLFileWriterHelper.WriteFile("../../music/soundtrack.xml", file)) MBConsole.Log("Couldn't write modified sound file!");
 		}

@@ -8,6 +8,8 @@ using MBEasyMod.Menu;
 using MBEasyMod.Notification;
 using TaleWorlds.MountAndBlade;
 using TunesOfCalradia.MBMusic;
+using TunesOfCalradia.Music;
+using TunesOfCalradia.XML;
 using Xunit;
 
 namespace TunesOfCalradia.Tests
@@ -78,7 +80,7 @@ namespace TunesOfCalradia.Tests
 		}
 
 		[Fact]
-		public void VerifyMusicTracks_WithoutSoundtrackFile_LogsTheErrorAndGoesOn()
+		public void VerifyAndDelete_WithoutSoundtrackFile_LogTheErrorAndGoOn()
 		{
 			using(GameFolder game = new GameFolder())
 			{
@@ -92,6 +94,7 @@ namespace TunesOfCalradia.Tests
 					module.OnSubModuleLoad();
 					Pick("Verify music tracks");
 					for(int i = 0; i < 100 && !log.ToString().Contains("soundtrack.xml"); i++) Thread.Sleep(100);
+					Pick("Delete music tracks");
 				}
 				finally
 				{
@@ -99,7 +102,21 @@ namespace TunesOfCalradia.Tests
 				}
 
 				Assert.Contains("soundtrack.xml", log.ToString());
+				Assert.DoesNotContain("All tracks deleted!", log.ToString());
 				Assert.Empty(MBPopup.Waiting);
+			}
+		}
+
+		[Fact]
+		public void MusicSorter_FilesTracksByFactionPrefixOnly()
+		{
+			using(GameFolder game = new GameFolder())
+			{
+				UseTracks(game, "Campaign/HighMorale/Anthem.ogg", "Campaign/HighMorale/Aserai_Dunes.ogg", "Campaign/LowMorale/Ashes.ogg");
+				CampaignTrackList tracks = new MusicSorter().CampaignTrackList;
+
+				Assert.Equal(new[] { "Aserai_Dunes.ogg" }, tracks[XMLEnums.ThemeId.AseraiMasterTheme].Select(Path.GetFileName).Distinct());
+				Assert.Empty(tracks[XMLEnums.ThemeId.AseraiLowMorale]);
 			}
 		}
 

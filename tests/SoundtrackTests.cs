@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 
 using TunesOfCalradia.MBMusic;
@@ -27,6 +28,21 @@ namespace TunesOfCalradia.Tests
 			Assert.Equal(6, theme.Id);
 			Assert.Equal(file.GetMBTheme("Main Theme").ThemeType, theme.ThemeType);
 			Assert.Null(theme.GetMBGroup("default group"));
+		}
+
+		[Fact]
+		public void Intensity_IsReadTheSameWhateverTheCulture()
+		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				Assert.Equal(0.5f, ReadStandInSoundtrack().GetMBTheme("Main Theme").GetMBGroup("default group").GetMBSegment("main_theme.ogg").Intensity);
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 
 		[Fact]

@@ -70,10 +70,9 @@ namespace TunesOfCalradia.MBMusic
             int.TryParse(xmlRef.Element("Serialization_Id").Value, out serializationId);
         }
         /// <summary>
-        /// Removes the node from the document when the wrapper is collected, so a dropped wrapper
-        /// deletes its XML at a time the GC picks.
+        /// Removes the node from the document; the theme calls it when the group is removed.
         /// </summary>
-        ~MBGroup()
+        internal void RemoveNode()
         {
             xmlNodeReference.Remove();
         }
@@ -107,10 +106,11 @@ namespace TunesOfCalradia.MBMusic
             return true;
         }
         /// <summary>
-        /// Only drops the wrapper from the dictionary; the XML node stays until the finalizer runs.
+        /// Drops the wrapper from the dictionary and its XML node from the document.
         /// </summary>
         public bool RemoveMBSegment(string segmentName)
         {
+            GetMBSegment(segmentName)?.RemoveNode();
             return segments.Remove(segmentName);
         }
     }

@@ -88,6 +88,7 @@ namespace TunesOfCalradia.MBMusic
 
 		public bool RemoveTheme(string themeName)
 		{
+			GetMBTheme(themeName)?.RemoveNode();
 			return themes.Remove(themeName);
 		}
 	}

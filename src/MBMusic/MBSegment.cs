@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml.Linq;
 using TunesOfCalradia.XML;
 
@@ -89,15 +90,15 @@ namespace TunesOfCalradia.MBMusic
             name = xmlRef.Element("Name").Value;
             // A failed parse sets the field to 0, replacing the -1 or 0.5 field defaults.
             int.TryParse(xmlRef.Element("Id").Value, out id);
-            float.TryParse(xmlRef.Element("Intensity").Value, out intensity);
+            float.TryParse(xmlRef.Element("Intensity").Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out intensity);
             // Accepts either the numeric or the named form of the theme id; unmatched text leaves
             // the default enum value.
             Enum.TryParse(xmlRef.Element("ThemeId").Value, out themeId);
         }
         /// <summary>
-        /// Detaches this node from the document when the wrapper is collected.
+        /// Detaches this node from the document; the group calls it when the segment is removed.
         /// </summary>
-        ~MBSegment()
+        internal void RemoveNode()
         {
             xmlNodeReference.Remove();
         }

@@ -82,9 +82,9 @@ namespace TunesOfCalradia.MBMusic
             Enum.TryParse(xmlRef.Element("ThemeTypeInt").Value, out themeType);
         }
         /// <summary>
-        /// Removing the node here means the XML loses this theme once the wrapper is collected.
+        /// Removes the node from the document; the file calls it when the theme is removed.
         /// </summary>
-        ~MBTheme()
+        internal void RemoveNode()
         {
             xmlNodeReference.Remove();
         }
@@ -116,10 +116,11 @@ namespace TunesOfCalradia.MBMusic
             return true;
         }
         /// <summary>
-        /// The XML node stays in the document until this group's finalizer removes it.
+        /// Drops the wrapper from the dictionary and its XML node from the document.
         /// </summary>
         public bool RemoveMBGroup(string groupName)
         {
+            GetMBGroup(groupName)?.RemoveNode();
             return groups.Remove(groupName);
         }
     }

@@ -69,7 +69,7 @@ namespace TunesOfCalradia.Music
                     campaignTrackList[XMLEnums.ThemeId.BackgroundGeneral].Add(files[i]);
                 // The switch keys on the first character only, and is case-sensitive here. For
                 // example, "Battania_march.ogg" is filed under BattaniaMasterTheme.
-                switch(fileName[0])
+                else switch(fileName[0])
                 {
                     case 'A':
                         campaignTrackList[XMLEnums.ThemeId.AseraiMasterTheme].Add(files[i]);
@@ -100,9 +100,9 @@ namespace TunesOfCalradia.Music
                 if (fileName.Length == 0) continue;
                 if (IsNeutral(fileName))
                     campaignTrackList[XMLEnums.ThemeId.BackgroundGeneral].Add(files[i]);
-                // Lowercasing lets both "vlandia_x.ogg" and "Vlandia_x.ogg" reach the 'v' case.
-                // IsNeutral above is still case-sensitive.
-                switch (fileName.ToLower()[0])
+                // Only faction tracks reach the switch; IsNeutral is case-sensitive, so
+                // "vlandia_x.ogg" stays a general track and "Vlandia_x.ogg" reaches the 'v' case.
+                else switch (fileName.ToLower()[0])
                 {
                     case 'a':
                         campaignTrackList[XMLEnums.ThemeId.AseraiLowMorale].Add(files[i]);
